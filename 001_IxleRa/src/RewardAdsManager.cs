@@ -74,7 +74,7 @@ public class RewardAdsManager : MonoBehaviour
     {
         // A ready video opens popup 0; otherwise a new load is requested and popup 1 is shown
         // instead.
-        if (VideoAdHandler.Instance.IsRewardedVideoAvailable())
+        if (IsAvailable())
         {
             blockScreen.SetActive(true);
             ActivePopup = AdPopups[0];

@@ -82,7 +82,7 @@ public class playground : MonoBehaviour {
 		if (levelName == "PlayGround") {
 			val = 2;
 			FoodArr = new int[EatingArr.Length];
-			ExtensionMethods.GenerateRandArray(FoodArr,EatingArr.Length);
+			CommonManager.GenerateRandArray1(FoodArr,EatingArr.Length);
 			DoorArrow.SetActive(false);
 			popUp.SetActive(false);
 			for (int k = 0; k < AnimArr.Length; k++) {

@@ -67,6 +67,9 @@ public class CustomDrag : EventTrigger
                 custom.curDragID = id;
             }
         }
+        if (BeginDrag.GetPersistentEventCount() > 0){
+            BeginDrag.Invoke();
+        }
     }
 
     public override void OnDrag(PointerEventData data)
