@@ -129,9 +129,8 @@ public class CommonManager : MonoBehaviour {
 			{
 				totalValue -= moneyVal[i];
 				Vector3 pos = parentObj.transform.position;
-				// The integer Range overload returns only -1 or 0, so the offset never reaches +1.
-				float x = UnityEngine.Random.Range(-1,1);
-				float y = UnityEngine.Random.Range(-1, 1);
+				float x = UnityEngine.Random.Range(-1f,1f);
+				float y = UnityEngine.Random.Range(-1f, 1f);
 				pos = new Vector3(pos.x+x, pos.y+y, pos.z);
 				// The coin's value becomes its myID and the denomination index becomes its group.
 				genObjs.Add(CreateGameObject(runTimeObj, moneySprs[i], pos, parentObj, moneyVal[i], spriteRatio, i));
