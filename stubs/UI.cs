@@ -106,6 +106,7 @@ namespace UnityEditor.Events
 
         public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) => Add(unityEvent, call, null, false);
         public static void AddVoidPersistentListener(UnityEventBase unityEvent, UnityAction call) => Add(unityEvent, call, null, false);
+        public static void AddStringPersistentListener(UnityEventBase unityEvent, UnityAction<string> call, string argument) => Add(unityEvent, call, argument, true);
         public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument) => Add(unityEvent, call, argument, true);
         public static void AddObjectPersistentListener<T>(UnityEventBase unityEvent, UnityAction<T> call, T argument) where T : UnityEngine.Object => Add(unityEvent, call, argument, true);
     }

@@ -121,8 +121,8 @@ public class RewardManager : MonoBehaviour
 				if(!ObjIsButton)
 				rewardObjs[i].EnableDrag(true);
 
-				// Only fires when more than one persistent listener is attached.
-				if (OnRewarded.GetPersistentEventCount() > 1) {
+				// Fires when a persistent listener is attached.
+				if (OnRewarded.GetPersistentEventCount() > 0) {
 						OnRewarded.Invoke ();
                 }
 

@@ -19,7 +19,7 @@ public class SwitchSceneCS : MonoBehaviour
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
-    void LoadLevel(string str)
+    public void LoadLevel(string str)
     {
         settingMngr.BtnClickSnd();
         levelName = str;
