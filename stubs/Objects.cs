@@ -152,7 +152,7 @@ namespace UnityEngine
 
         internal GameObject CloneTree(Transform parent, Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(name) { tag = tag, m_Active = m_Active };
+            var copy = new GameObject(name, transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]) { tag = tag, m_Active = m_Active };
             map[this] = copy;
             map[transform] = copy.transform;
             copy.transform.CopyFrom(transform);
