@@ -72,7 +72,7 @@ public class Feeding : MonoBehaviour
         Apple.SetActive(false);
         for (int i = 0; i < TableItem.Length; i++)
         {
-            TableItem[i].setAlpha(TableItem[i].getAlpha() - 1);
+            TableItem[i].setAlpha(0);
         }
         // The girl and teddy walk in from their start points; the teddy's longer 5 second move
         // means feedActivity runs after the girl has arrived.
