@@ -62,6 +62,7 @@ public class KitchenSetUp : MonoBehaviour
 
     public void ArrowShow()
     {
+        CommonManager.isCleanCompleted = true;
         if (!CommonManager.isDishMake)
         {
             pos[CommonManager.kitchenId].EnableDrag(true);
