@@ -109,7 +109,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { prefs[key] = value; }
         public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) { prefs[key] = value; }
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
         public static void DeleteKey(string key) { prefs.Remove(key); }
         public static void DeleteAll() { prefs.Clear(); }
     }

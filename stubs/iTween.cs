@@ -98,7 +98,8 @@ public class iTween : MonoBehaviour
 
     void Update()
     {
-        float t = duration <= 0 ? 1 : Math.Min(1, (Time.time - startTime) / duration);
+        // A little slack, as for Invoke, so that float time does not hold a move back a frame.
+        float t = duration <= 0 ? 1 : Math.Min(1, (Time.time - startTime + 0.001f) / duration);
         Apply(ease == EaseType.easeOutQuart ? 1 - (float)Math.Pow(1 - t, 4) : t);
         if (t < 1)
             return;
