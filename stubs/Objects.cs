@@ -157,7 +157,6 @@ namespace UnityEngine
             map[transform] = copy.transform;
             copy.transform.CopyFrom(transform);
             copy.transform.SetParent(parent, false);
-            var pairs = new List<Component>();
             foreach (Component c in components)
             {
                 if (c is Transform)
@@ -170,7 +169,6 @@ namespace UnityEngine
                     SceneState.behaviours.Add(b);
                 }
                 map[c] = clone;
-                pairs.Add(clone);
             }
             foreach (Transform child in transform.children)
                 child.gameObject.CloneTree(copy.transform, map);

@@ -27,7 +27,7 @@ public class iTween : MonoBehaviour
     {
         var table = new Hashtable();
         for (int i = 0; i + 1 < args.Length; i += 2)
-            table[((string)args[i]).ToLower()] = args[i + 1];
+            table[args[i]] = args[i + 1];
         return table;
     }
 
