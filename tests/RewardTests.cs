@@ -104,6 +104,38 @@ public class RewardTests : SceneTest
         Assert.False(block.activeSelf || pops[1].activeSelf);
     }
 
+    class Count : MonoBehaviour
+    {
+        public int n;
+        public void Add() => n++;
+    }
+
+    [Fact]
+    public void OnlyTheLastClickedRewardUnlocksAfterACloseOrNoVideo()
+    {
+        Ads();
+        RewardManager toys = Rewards(), stickers = Rewards();
+        stickers.rewardName = "Stickers";
+        var done = toys.gameObject.AddComponent<Count>();
+        On(toys.OnComplete, done.Add);
+        On(stickers.OnComplete, done.Add);
+        Host.Frame();
+        Tap(stickers.rewardBtns[0], close, toys.rewardBtns[2], play);
+        Assert.Equal(("001", "000", 1), (PlayerPrefs.GetString("Toys"), PlayerPrefs.GetString("Stickers"), done.n));
+        Assert.False(Takes(stickers.rewardObjs[0]));
+        Tap(toys.rewardBtns[0], waitClose, toys.rewardBtns[1], play);
+        Assert.Equal(("011", 2), (PlayerPrefs.GetString("Toys"), done.n));
+
+        static void Tap(params GameObject[] taps)
+        {
+            foreach (GameObject t in taps)
+            {
+                Host.Click(t);
+                Host.Run(1);
+            }
+        }
+    }
+
     [Fact]
     public void GameUnlockHidesAllButImportantSets()
     {

@@ -157,9 +157,8 @@ public class RewardManager : MonoBehaviour
 			string[] id = rew.name.Split('-');
 			curRewardId = int.Parse(id[1]);
 			curRewardBtn = rew;
-			// The handler unsubscribes itself in videoEndedSuccessfully, so each click adds at
-			// most one pending subscription.
-			RewardAdsManager.Instance.OnVideoComplete += videoEndedSuccessfully;
+			// The handler is set, not added, so only the reward button clicked last gets the reward.
+			RewardAdsManager.Instance.OnVideoComplete = videoEndedSuccessfully;
 			RewardAdsManager.Instance.RewardVideoPlay ();
 		}
     }
