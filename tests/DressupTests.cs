@@ -87,6 +87,23 @@ public class DressupTests : SceneTest
         Assert.Equal("Part0 S14 Part2", string.Join(" ", m.ModelParts.Take(3).Select(Spr)));
     }
 
+    void OnePage(dynamic m)
+    {
+        m.Panel2Breakup = "3";
+        m.Panel3BreakupSingle = "4";
+        Host.Frame();
+        Host.Click(GameObject.Find("PartBtn-2"));
+        Assert.Equal("----", On(m.Panel2PrevNextBtns) + On(m.Panel3PrevNextBtns));
+        UnityEngine.Object.Destroy(canvas);
+    }
+
+    [Fact]
+    public void OnePageOfPartsOrChoicesShowsNoNext()
+    {
+        OnePage(Scene<DressupManager>());
+        OnePage(Scene<DressupManagerHairSaloon5>());
+    }
+
     [Fact]
     public void HairSaloonDropPlaysItsSoundShowsDoneAndDoneCountsTheShop()
     {

@@ -172,7 +172,7 @@ public class DressupManager : MonoBehaviour
         Panel2MaxCount = Panel2SlideIndex.Length - 1;
         EnableItems(Panel2PrevNextBtns[0], false);
         EnableItems(Panel2PrevNextBtns[1], false);
-        if (Panel2MaxCount > Panel2Count)
+        if (Panel2MaxCount > Panel2Count + 1)
         {
             EnableItems(Panel2PrevNextBtns[1], true);
         }
@@ -265,7 +265,7 @@ public class DressupManager : MonoBehaviour
         Panel3MaxCount = Panel3SlideIndex.Length;
         EnableItems(Panel3PrevNextBtns[0], false);
         EnableItems(Panel3PrevNextBtns[1], false);
-        if (Panel3MaxCount > Panel3Count)
+        if (Panel3MaxCount > Panel3Count + 1)
         {
             EnableItems(Panel3PrevNextBtns[1], true);
         }
