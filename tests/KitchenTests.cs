@@ -1,5 +1,6 @@
 using StandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -52,7 +53,7 @@ public class KitchenTests : SceneTest
         var t = k.CleaningManger.AddComponent<DragToolSetup>();
         t.defaultStart = t.isFirstMove = t.isLastMove = true; t.hitValue = 2;
         t.panel = Ui("pn"); t.movePoses = Uis("mp", 2); t.outerparent = Ui("o"); t.hand = Off("h");
-        t.dragObjs = Uis("tool", 2); t.endObjs = Uis("e", 2); t.tempArr = Uis("t", 2); t.BrokenPiece = Uis("b", 2);
+        t.dragObjs = Uis("tool", 2, t.panel.transform); t.endObjs = Uis("e", 2); t.tempArr = Uis("t", 2); t.BrokenPiece = Uis("b", 2);
         t.nextBtn = Off("nx"); t.moreBtn = Off("mo");
         foreach (var o in t.dragObjs) Drags(o, t.BeginDrag, t.onDrag, t.EndDrag);
         On(t.OnComplete, k.ArrowShow);
@@ -66,6 +67,7 @@ public class KitchenTests : SceneTest
         Vector3 home = At(t.dragObjs[0]);
         Assert.True(Host.Drag(t.dragObjs[0], Vector3.zero));
         Assert.Equal(home, At(t.dragObjs[0]));
+        Assert.Equal((t.panel.transform, 0), (t.dragObjs[0].transform.parent, t.dragObjs[0].transform.GetSiblingIndex()));
         Assert.False(t.endObjs[0].activeSelf);
         Assert.True(t.BrokenPiece[0].activeSelf);
         for (int i = 0; i < 2; i++)
@@ -136,7 +138,12 @@ public class KitchenTests : SceneTest
         p.Hand = Off("h"); p.Plate = Ui("plate"); p.RunObj = Off("run"); p.DoneBtn = Off("done"); p.MoreBtn = Off("more");
         p.FinalPlate = Off("final"); p.PanelObj = Uis("", 14); p.Handobj = Uis("ho", 14); p.PlateObj = Uis("po", 14, null, false);
         p.popupobj = Uis("pp", 2); p.Movepos = Uis("mv", 2); p.vegsprs = new Sprite[14];
-        foreach (var o in p.PanelObj) Drags(o, p.BeginDrag, p.onDrag, p.EndDrag);
+        int shown = 0;
+        foreach (var o in p.PanelObj)
+        {
+            Drags(o, p.BeginDrag, p.onDrag, p.EndDrag);
+            Trigger(o, EventTriggerType.Drag).AddListener(_ => shown += p.RunObj.activeSelf ? 1 : 0);
+        }
         Host.Frame();
         for (int i = 0; i < 14; i++)
         {
@@ -145,7 +152,7 @@ public class KitchenTests : SceneTest
             Assert.True(p.PlateObj[i].activeSelf);
             Host.Run(0.5f);
         }
-        Assert.Equal(1, CommonManager.kitchenId);
+        Assert.Equal((1, 14), (CommonManager.kitchenId, shown));
         Host.Run(0.6f);
         Assert.True(p.DoneBtn.activeSelf && p.MoreBtn.activeSelf);
         Assert.False(p.popupobj[0].activeSelf);

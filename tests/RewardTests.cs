@@ -104,6 +104,20 @@ public class RewardTests : SceneTest
         Assert.False(block.activeSelf || pops[1].activeSelf);
     }
 
+    [Fact]
+    public void WithoutRewardOnStartAnUnlockKeepsTheSavedOnes()
+    {
+        Ads();
+        RewardManager rm = Rewards();
+        rm.rewardOnStart = false;
+        PlayerPrefs.SetString("Toys", "100");
+        Host.Frame();
+        Host.Click(rm.rewardBtns[1]);
+        Host.Run(1);
+        Host.Click(play);
+        Assert.Equal("110", PlayerPrefs.GetString("Toys"));
+    }
+
     class Count : MonoBehaviour
     {
         public int n;

@@ -120,6 +120,10 @@ public class DragToolSetup : MonoBehaviour {
 			curId = int.Parse (obj.name);
 
 			Pos = curObj.transform.position;
+			// The parent and sibling index are stored so EndDrag can put the object back in its
+			// original place and order.
+			tempParent = curObj.transform.parent;
+			childIndex = curObj.transform.GetSiblingIndex ();
 			// Reparenting to outerparent draws the tool above sibling panels while dragging.
 			curObj.transform.SetParent (outerparent.transform);
 
@@ -149,11 +153,7 @@ public class DragToolSetup : MonoBehaviour {
 				animators [curId].EnableAnimation(true);
 			}
 			if(dragParent != null){
-				// The sibling index is stored so EndDrag can put the object back in its original
-				// order.
-				childIndex = curObj.transform.GetSiblingIndex ();
 				curObj.transform.SetParent (dragParent);
-				tempParent = curObj.transform.parent;
 			}
 			curObj.transform.SetAsLastSibling ();
             SetLowAlpha();
@@ -200,7 +200,7 @@ public class DragToolSetup : MonoBehaviour {
 			// The position resets on both paths, so a successful tool also returns home while it
 			// stays hidden.
 			curObj.transform.position = Pos;
-			if(dragParent != null){
+			if(tempParent != null){
 				curObj.transform.SetParent (tempParent);
 				curObj.transform.SetSiblingIndex (childIndex);
 			}

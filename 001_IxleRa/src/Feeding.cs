@@ -281,7 +281,8 @@ public class Feeding : MonoBehaviour
         SettingsManager.Instance.StopSounds();
         AnimArr[n].SetActive(false);
         orderArr[n].SetActive(true);
-        Invoke("HandShow", 1f);
+        if (count < 3)
+            Invoke("HandShow", 1f);
     }
 
     IEnumerator AnimEndCheck1(int n)
@@ -297,8 +298,7 @@ public class Feeding : MonoBehaviour
         {
             buttonclick[i].Pulsate = true;
         }
-        // Cancels any HandShow queued by the last AnimEndCheck, so no hint appears after
-        // completion.
+        // Cancels any HandShow still queued, so no hint appears after completion.
         CancelInvoke();
 
 

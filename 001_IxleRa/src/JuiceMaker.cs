@@ -106,6 +106,7 @@ public class JuiceMaker : MonoBehaviour
             Juicer.SetActive(true);
             Finaljuice();
         }
+        Curobj.transform.position = pos;
     }
     void Finaljuice()
     {

@@ -14,9 +14,11 @@ public class KitchenDishMake : MonoBehaviour
 
     Vector3 pos;
     int val, curId;
+    GameObject runCopy;
     // Use this for initialization
     void Start()
     {
+        runCopy = RunObj;
         if (isStart)
         {
 			Debug.Log("curId------------------------------------------------------>"+curId);
@@ -46,6 +48,8 @@ public class KitchenDishMake : MonoBehaviour
         // are dragged directly.
         if(val>1)
         {
+            RunObj = runCopy;
+            RunObj.SetActive(true);
             RunObj.SetPosition(Curobj);
             RunObj.SetSprite(vegsprs[val]);
             RunObj.transform.localScale = Vector3.one;

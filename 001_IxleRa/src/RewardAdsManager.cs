@@ -37,6 +37,7 @@ public class RewardAdsManager : MonoBehaviour
             {
                 if (j != 0)
                 {
+                    AdDisable();
                     Destroy(gameObject);
                 }
             }

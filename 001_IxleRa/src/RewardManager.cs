@@ -180,9 +180,11 @@ public class RewardManager : MonoBehaviour
 		rewardObjs [curRewardId].EnableDrag(true);
 		levelsComplete[curRewardId] = "1";
 		string s = string.Empty;
+		// Without rewardOnStart, checkReward never filled levelsComplete: the saved state stands in.
+		string saved = PlayerPrefs.GetString (rewardName);
 
 		for (int i = 0; i < levelsComplete.Length; i++) {
-			s += levelsComplete [i];
+			s += levelsComplete [i] ?? saved [i].ToString ();
 		}
 
         // With repeatButton the unlock is not saved and the button stays visible, so the reward
