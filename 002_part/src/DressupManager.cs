@@ -194,10 +194,10 @@ public class DressupManager : MonoBehaviour
             {
                 EnableItems(Panel2Btns[i], true);
             }
+            EnableItems(Panel2PrevNextBtns[1], true);
             if (Panel2Count == 0)
             {
                 EnableItems(Panel2PrevNextBtns[0], false);
-                EnableItems(Panel2PrevNextBtns[1], true);
             }
         }
         else if (n == 1)
@@ -207,11 +207,10 @@ public class DressupManager : MonoBehaviour
             {
                 EnableItems(Panel2Btns[i], true);
             }
-            // Prev is enabled only when the last page is reached, so from a middle page Prev stays
-            // in whatever state it had.
+            // Prev comes on with any forward step; Next goes off at the last page.
+            EnableItems(Panel2PrevNextBtns[0], true);
             if (Panel2Count == (Panel2MaxCount - 1))
             {
-                EnableItems(Panel2PrevNextBtns[0], true);
                 EnableItems(Panel2PrevNextBtns[1], false);
             }
         }
@@ -297,19 +296,19 @@ public class DressupManager : MonoBehaviour
         {
             Panel3Count--;
 
+            EnableItems(Panel3PrevNextBtns[1], true);
             if (Panel3Count == 0)
             {
                 EnableItems(Panel3PrevNextBtns[0], false);
-                EnableItems(Panel3PrevNextBtns[1], true);
             }
         }
         else if (n == 1)
         {
             Panel3Count++;
-            // Same Prev/Next rule as Panel2: Prev turns on only at the last page.
+            // Same Prev/Next rule as Panel2.
+            EnableItems(Panel3PrevNextBtns[0], true);
             if (Panel3Count == (Panel3MaxCount - 1))
             {
-                EnableItems(Panel3PrevNextBtns[0], true);
                 EnableItems(Panel3PrevNextBtns[1], false);
             }
         }

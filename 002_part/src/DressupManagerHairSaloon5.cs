@@ -199,10 +199,10 @@ public class DressupManagerHairSaloon5 : MonoBehaviour
             {
                 EnableItems(Panel2Btns[i], true);
             }
+            EnableItems(Panel2PrevNextBtns[1], true);
             if (Panel2Count == 0)
             {
                 EnableItems(Panel2PrevNextBtns[0], false);
-                EnableItems(Panel2PrevNextBtns[1], true);
             }
         }
         else if (n == 1)
@@ -212,10 +212,10 @@ public class DressupManagerHairSaloon5 : MonoBehaviour
             {
                 EnableItems(Panel2Btns[i], true);
             }
-            // Prev comes on only at the last page.
+            // Prev comes on with any forward step; Next goes off at the last page.
+            EnableItems(Panel2PrevNextBtns[0], true);
             if (Panel2Count == (Panel2MaxCount - 1))
             {
-                EnableItems(Panel2PrevNextBtns[0], true);
                 EnableItems(Panel2PrevNextBtns[1], false);
             }
         }
@@ -301,18 +301,18 @@ public class DressupManagerHairSaloon5 : MonoBehaviour
         {
             Panel3Count--;
 
+            EnableItems(Panel3PrevNextBtns[1], true);
             if (Panel3Count == 0)
             {
                 EnableItems(Panel3PrevNextBtns[0], false);
-                EnableItems(Panel3PrevNextBtns[1], true);
             }
         }
         else if (n == 1)
         {
             Panel3Count++;
+            EnableItems(Panel3PrevNextBtns[0], true);
             if (Panel3Count == (Panel3MaxCount - 1))
             {
-                EnableItems(Panel3PrevNextBtns[0], true);
                 EnableItems(Panel3PrevNextBtns[1], false);
             }
         }
