@@ -1,4 +1,4 @@
-// The host's part for one screen, stand-in only: the dress-up screen of 002_part (DressupManager,
+// The host's part for one screen, stand-in only: the dress-up screen (DressupManager,
 // SaveSpriteMode on) built as its scene is, run by the stand-in's frame loop and pointer. Clicks part
 // button <part>, drags shown choice <choice> onto that model part (or away with "miss"), and prints
 // each part's sprite and saved choice.   dotnet run --project example -- <part 0-7> <choice 0-3> [miss]
