@@ -174,8 +174,7 @@ public class CommonManager : MonoBehaviour {
     public static void UpdateLevels(string levelName,int n)
     {
         // Reward Code
-        string s = string.Empty;
-        s = PlayerPrefs.GetString(levelName);
+        string s = PlayerPrefs.GetString(levelName);
         string[] levelsComplete = new string[s.Length];
         for (int i = 0; i < s.Length; i++)
         {
@@ -196,8 +195,7 @@ public class CommonManager : MonoBehaviour {
     public static void AddLevels(string levelName, int levelCount)
     {
         // Reward Code
-        string s = string.Empty;
-        s = PlayerPrefs.GetString(levelName);
+        string s = PlayerPrefs.GetString(levelName);
         // Pads with "0" for each new level, so existing progress is kept; for example, "10" plus 2
         // becomes "1000".
         string[] levelsComplete = new string[s.Length + levelCount];

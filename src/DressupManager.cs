@@ -240,7 +240,6 @@ public class DressupManager : MonoBehaviour
         }
         // Unlike Panel2, entries hold each page's own button count: "44" gives {4,4}.
         Panel3SlideIndex = new int[Panel3Breakup.Length];
-        int curval = 0;
         for (int i = 0; i < Panel3SlideIndex.Length; i++)
         {
             Panel3SlideIndex[i] += int.Parse(Panel3Breakup[i].ToString());
@@ -249,7 +248,7 @@ public class DressupManager : MonoBehaviour
         for (int i = 0; i < Panel3Btns.Length; i++)
         {
             Panel3Btns[i].name = "Buttons";
-            if (i < int.Parse(Panel3SlideIndex[0].ToString()))
+            if (i < Panel3SlideIndex[0])
             {
                 EnableItems(Panel3Btns[i], true);
             }
@@ -346,7 +345,6 @@ public class DressupManager : MonoBehaviour
 
     int GetDressPartID(int PartID)
     {
-        int mm = PlayerPrefs.GetInt(LevelName + PartID + "DRESSUP", -1);
-        return mm;
+        return PlayerPrefs.GetInt(LevelName + PartID + "DRESSUP", -1);
     }
 }

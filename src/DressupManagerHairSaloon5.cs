@@ -244,7 +244,6 @@ public class DressupManagerHairSaloon5 : MonoBehaviour
         }
         // Each entry is one page's button count, not an offset: "44" gives {4,4}.
         Panel3SlideIndex = new int[Panel3Breakup.Length];
-        int curval = 0;
         for (int i = 0; i < Panel3SlideIndex.Length; i++)
         {
             Panel3SlideIndex[i] += int.Parse(Panel3Breakup[i].ToString());
@@ -254,7 +253,7 @@ public class DressupManagerHairSaloon5 : MonoBehaviour
         {
             // Reset so a stale numeric name from an earlier part is not kept on hidden buttons.
             Panel3Btns[i].name = "Buttons";
-            if (i < int.Parse(Panel3SlideIndex[0].ToString()))
+            if (i < Panel3SlideIndex[0])
             {
                 EnableItems(Panel3Btns[i], true);
             }
@@ -349,8 +348,7 @@ public class DressupManagerHairSaloon5 : MonoBehaviour
 
     int GetDressPartID(int PartID)
     {
-        int mm = PlayerPrefs.GetInt(LevelName + PartID + "DRESSUP", -1);
-        return mm;
+        return PlayerPrefs.GetInt(LevelName + PartID + "DRESSUP", -1);
     }
 	
 	

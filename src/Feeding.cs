@@ -41,7 +41,6 @@ public class Feeding : MonoBehaviour
     private bool IsHandvar;
     public CustomButton[] buttonclick;
     public Sprite[] objSpr;
-    private Sprite[] tempObj;
     public float[] AnimSec;
     public UnityEvent onComplete;
     // Use this for initialization
@@ -76,7 +75,7 @@ public class Feeding : MonoBehaviour
         }
         // The girl and teddy walk in from their start points; the teddy's longer 5 second move
         // means feedActivity runs after the girl has arrived.
-        girl.moveTo(posArr[1], posArr[0], 3f, gameObject, ("GirlCome1"));
+        girl.moveTo(posArr[1], posArr[0], 3f, gameObject, "GirlCome1");
         teddy.moveTo(teddypos[1], teddypos[0], 5f, gameObject, "feedActivity");
     }
 

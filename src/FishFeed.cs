@@ -50,19 +50,19 @@ public class FishFeed : MonoBehaviour
         for (int i = 0; i < cupFish.Length; i++)
         {
             cupFish[i].transform.rotation = Quaternion.Euler(new Vector3(0, Srot[i], 0));
-            cupFish[i].moveTo(cupFish[i], endPos[i], Random.Range(5, 10), gameObject, ("resetFish"), i);
+            cupFish[i].moveTo(cupFish[i], endPos[i], Random.Range(5, 10), gameObject, "resetFish", i);
         }
     }
 
     void resetFish(int i)
     {
         cupFish[i].transform.rotation = Quaternion.Euler(new Vector3(0, Erot[i], 0));
-        cupFish[i].moveTo(endPos[i], startPoss[i], Random.Range(5, 10), gameObject, ("loopFish"), i);
+        cupFish[i].moveTo(endPos[i], startPoss[i], Random.Range(5, 10), gameObject, "loopFish", i);
     }
     void loopFish(int i)
     {
         cupFish[i].transform.rotation = Quaternion.Euler(new Vector3(0, Srot[i], 0));
-        cupFish[i].moveTo(startPoss[i], endPos[i], Random.Range(5, 10), gameObject, ("resetFish"), i);
+        cupFish[i].moveTo(startPoss[i], endPos[i], Random.Range(5, 10), gameObject, "resetFish", i);
     }
     #region Drag_Drop
 

@@ -31,7 +31,7 @@ public class FishMove : MonoBehaviour
             cupFish[i].SetScale(-1, 1, 1);
             cupFish[i].transform.rotation = Quaternion.Euler(new Vector3(0, Srot[i], 0));
             // The int Random.Range gives a 5 to 9 second duration per leg.
-            cupFish[i].moveTo(cupFish[i], endPos[i], Random.Range(5, 10), gameObject, ("resetFish"), i);
+            cupFish[i].moveTo(cupFish[i], endPos[i], Random.Range(5, 10), gameObject, "resetFish", i);
         }
     }
 
@@ -39,12 +39,12 @@ public class FishMove : MonoBehaviour
     {
         cupFish[i].SetScale(-1, 1, 1);
         cupFish[i].transform.rotation = Quaternion.Euler(new Vector3(0, Erot[i], 0));
-        cupFish[i].moveTo(endPos[i], startPoss[i], Random.Range(5, 10), gameObject, ("loopFish"), i);
+        cupFish[i].moveTo(endPos[i], startPoss[i], Random.Range(5, 10), gameObject, "loopFish", i);
     }
     void loopFish(int i)
     {
         cupFish[i].SetScale(-1, 1, 1);
         cupFish[i].transform.rotation = Quaternion.Euler(new Vector3(0, Srot[i], 0));
-        cupFish[i].moveTo(startPoss[i], endPos[i], Random.Range(5, 10), gameObject, ("resetFish"), i);
+        cupFish[i].moveTo(startPoss[i], endPos[i], Random.Range(5, 10), gameObject, "resetFish", i);
     }
 }

@@ -46,9 +46,6 @@ public class FlowerGarden : MonoBehaviour
     private GameObject curobj;
     public bool IsStart = true;
     public bool IsWaterVar = true;
-    private bool IsSprayVar;
-    private bool IsSciVar;
-    private int sprayvars;
     public UnityEvent OnComplete; // Use this for initialization
     void Start()
     {
@@ -218,7 +215,7 @@ public class FlowerGarden : MonoBehaviour
             SettingsManager.Instance.PlayAtOnce1(3);
             for (int i = 0; i < names.Length; i++)
             {
-                names[i] = ("1");
+                names[i] = "1";
             }
             string jumpId = string.Empty;
 

@@ -32,7 +32,6 @@ public class Garden : MonoBehaviour
     public UnityEvent onCompleteGarden;
     public GameObject[] Compopup;
     private int count;
-    private int val;
     private GameObject tempobj;
     private Vector3 pos;
     public bool IsWoodenWays;
@@ -102,12 +101,11 @@ public class Garden : MonoBehaviour
 
     public void panelview()
     {
-        ;
         print("PanelCome");
         Panelvar.moveToEffect(Panelvar, panelpos, iTween.EaseType.easeOutQuart, 1f);
     }
 
-    #region DraGDrop
+    #region DragDrop
     public void BeginDrag(GameObject obj)
     {
         Hand.HideHand();

@@ -43,7 +43,7 @@ public class KitchenDishMake : MonoBehaviour
         Curobj = obj;
         pos = Curobj.transform.position;
         // Object names must be integers or int.Parse throws; names above 1 also index vegsprs.
-        val = int.Parse(Curobj.name.ToString());
+        val = int.Parse(Curobj.name);
         // Items numbered above 1 drag a shared copy (RunObj) so the panel item stays put; 0 and 1
         // are dragged directly.
         if(val>1)

@@ -76,7 +76,7 @@ public class KitchenSetUp : MonoBehaviour
         startpos = curobj.transform.position;
         // Dish names must be "0" or "1"; the value chooses the sound, animation, AnimTime delay
         // and what comes next.
-        val = int.Parse(curobj.name.ToString());
+        val = int.Parse(curobj.name);
     }
     public void onDrag()
     {

@@ -17,7 +17,7 @@ public class RewardManager : MonoBehaviour
 	public ParticleSystem rewardPart;
 	public string rewardName, rewardDefault;
 	int rewardLength;
-	int curRewardId, sInd;
+	int curRewardId;
 	bool isAvailable;
     string[] levelsComplete;
 	public bool isTesting, resetAll, rewardOnStart;

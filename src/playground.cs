@@ -54,13 +54,11 @@ public class playground : MonoBehaviour {
 	public string levelName;
 	bool IsPlayvars;
 	bool IspopUp;
-	int playval;
 	Transform tempParent;
 	int tempIndex;
 	int temp;
 	int DummyCount;
 	int dummy;
-	int[] RanArr;
 	public ParticleSystem Bubbles;
 	public UnityEvent OnComplete;
 	public UnityEvent OnCompleteScene;
@@ -153,8 +151,8 @@ public class playground : MonoBehaviour {
 		val = int.Parse(myslide.name);
 		// With speed 0 the Animator does not play on its own. Play with a normalized time moves
 		// the "Anim" clip to the slider position, so the slider scrubs the swing.
-		anim.gameObject.GetComponent<Animator>().speed = 0;
-		anim.gameObject.GetComponent<Animator>().Play("Anim",0,myslide.normalizedValue);
+		anim.GetComponent<Animator>().speed = 0;
+		anim.GetComponent<Animator>().Play("Anim",0,myslide.normalizedValue);
 
 		SettingsManager.Instance.PlayAtOnce1 (2);
 		// Only reaching either end of the slider adds progress, 0.1 per hit. About ten end hits

@@ -1,6 +1,5 @@
 namespace IxleRa.Notifications.Api
 {
-    using IxleRa.Notifications.Api;
     using System;
 
     /// <summary>
