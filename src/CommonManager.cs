@@ -55,18 +55,18 @@ public class CommonManager : MonoBehaviour {
     /// Fills the first maxN slots with a random permutation of 0..maxN-1; ary must be at least maxN
     /// long.
     /// </summary>
-    public static int[] GenerateRandArray1(int[] ary, int maxN)
+    public static int[] GenerateRandArray(int[] ary, int maxN)
     {
-        int rand = 0; List<int> ValuesList1 = new List<int>();
+        int rand = 0; List<int> ValuesList = new List<int>();
         for (int g = 0; g < maxN; g++)
         {
-            ValuesList1.Add(g);
+            ValuesList.Add(g);
         }
         for (int i = 0; i < maxN; i++)
         {
-            rand = UnityEngine.Random.Range(0, ValuesList1.Count);
-            ary[i] = ValuesList1[rand];
-            ValuesList1.RemoveAt(rand);
+            rand = UnityEngine.Random.Range(0, ValuesList.Count);
+            ary[i] = ValuesList[rand];
+            ValuesList.RemoveAt(rand);
 
         }
         return ary;

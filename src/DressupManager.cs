@@ -320,12 +320,12 @@ public class DressupManager : MonoBehaviour
 
     GameObject CreateItems(GameObject Prefab, Sprite spr, bool resize, GameObject parent)
     {
-        GameObject mm = Instantiate(Prefab);
-        mm.GetComponent<UnityEngine.UI.Image>().sprite = spr;
-        if (resize)mm.GetComponent<UnityEngine.UI.Image>().SetNativeSize();
-        mm.transform.SetParent(parent.transform);
-        mm.transform.localScale = Vector3.one;
-        return mm;
+        GameObject item = Instantiate(Prefab);
+        item.GetComponent<UnityEngine.UI.Image>().sprite = spr;
+        if (resize)item.GetComponent<UnityEngine.UI.Image>().SetNativeSize();
+        item.transform.SetParent(parent.transform);
+        item.transform.localScale = Vector3.one;
+        return item;
     }
 
     void EnableItems(GameObject obj, bool mode = true)

@@ -37,8 +37,8 @@ public class Feeding : MonoBehaviour
     private int count;
     private bool fridgeVar;
     private bool applevar;
-    private bool IsTemp;
-    private bool IsHandvar;
+    private bool IsIntroShown;
+    private bool IsHandShown;
     public CustomButton[] buttonclick;
     public Sprite[] objSpr;
     public float[] AnimSec;
@@ -89,9 +89,9 @@ public class Feeding : MonoBehaviour
         SettingsManager.Instance.StopSounds();
         // The intro popup shows only the first time; feedActivity runs again when the table phase
         // ends.
-        if (!IsTemp)
+        if (!IsIntroShown)
         {
-            IsTemp = true;
+            IsIntroShown = true;
             popup[0].SetActive(true);
         }
 
@@ -113,9 +113,9 @@ public class Feeding : MonoBehaviour
             fclick.SetActive(false);
             fridgeopen.EnableDrag(true);
             // The guiding hand is shown only once for the fridge-to-table drag.
-            if (!IsHandvar)
+            if (!IsHandShown)
             {
-                IsHandvar = true;
+                IsHandShown = true;
                 Hand.arrowhandAnim(FridgeItem[0], TableItem[0], 1f);
             }
 

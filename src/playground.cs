@@ -56,9 +56,9 @@ public class playground : MonoBehaviour {
 	bool IspopUp;
 	Transform tempParent;
 	int tempIndex;
-	int temp;
-	int DummyCount;
-	int dummy;
+	int step;
+	int activityHintCount;
+	int seesawDrops;
 	public ParticleSystem Bubbles;
 	public UnityEvent OnComplete;
 	public UnityEvent OnCompleteScene;
@@ -80,7 +80,7 @@ public class playground : MonoBehaviour {
 		if (levelName == "PlayGround") {
 			val = 2;
 			FoodArr = new int[EatingArr.Length];
-			CommonManager.GenerateRandArray1(FoodArr,EatingArr.Length);
+			CommonManager.GenerateRandArray(FoodArr,EatingArr.Length);
 			DoorArrow.SetActive(false);
 			popUp.SetActive(false);
 			for (int k = 0; k < AnimArr.Length; k++) {
@@ -229,7 +229,7 @@ public class playground : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// temp counts the characters placed. The second placement hides the seat markers and shows the
+	/// step counts the characters placed. The second placement hides the seat markers and shows the
 	/// swing tools.
 	/// </summary>
 	void setposObj(int m){
@@ -238,13 +238,13 @@ public class playground : MonoBehaviour {
 		SettingsManager.Instance.DropSnd ();
 		for(int k = 0; k < seasaw.Length; k++){
 			if(k == m){
-				temp++;
+				step++;
 				seasaw[m].SetActive (true);
 			}else if(k != m){
 				seasaw[k].SetActive (false);
 			}
 		}
-		if (temp == 2) {
+		if (step == 2) {
 			Tool.SetActive(true);
 			SlideTool.SetActive(true);
 			for(int k = 0; k < seasaw.Length; k++){
@@ -255,12 +255,12 @@ public class playground : MonoBehaviour {
 
 	void HandShow(){
 		if (!TempVars.Checkvars) {
-			print ("temp---------->" + temp);
+			print ("step---------->" + step);
 			if (popupitem.Length > 0) {
 				// FoodArr holds a random order of indices. The same index picks the pop-up, the
 				// draggable food and its hand target.
-				popupitem[FoodArr[temp]].SetActive (true);
-				if (FoodArr [temp] == 1 || FoodArr [temp] == 4) {
+				popupitem[FoodArr[step]].SetActive (true);
+				if (FoodArr [step] == 1 || FoodArr [step] == 4) {
 					IsSittingRabbit = true;
 					Ispopupvisible = true;
 					if (TeddyHeadAnim) {
@@ -269,7 +269,7 @@ public class playground : MonoBehaviour {
 					}
 
 				} else {
-					if (FoodArr [temp] == 3) {
+					if (FoodArr [step] == 3) {
 						IsSittingRabbit = true;
 						TeddyHeadAnim.SetActive (false);
 						Teddy.SetActive (true);
@@ -277,14 +277,14 @@ public class playground : MonoBehaviour {
 					Ispopupvisible = false;
 				}
 			}
-			ExtensionMethods.EnableDrag (EatingArr [FoodArr [temp]], true);
-			ExtensionMethods.arrowhandAnim (Hand, EatingArr [FoodArr [temp]], Handpos [FoodArr [temp]], 1.5f);
+			ExtensionMethods.EnableDrag (EatingArr [FoodArr [step]], true);
+			ExtensionMethods.arrowhandAnim (Hand, EatingArr [FoodArr [step]], Handpos [FoodArr [step]], 1.5f);
 		} else if (TempVars.playgroundCount < 2) {
 			print ("else----->" + TempVars.playgroundTemp);
-			DummyCount++;
+			activityHintCount++;
 			ExtensionMethods.EnableDrag (obj [TempVars.playgroundTemp], true);
-			if (DummyCount == 2) {
-				print ("DummyCount" + DummyCount);
+			if (activityHintCount == 2) {
+				print ("activityHintCount" + activityHintCount);
 				Ispopupvisible = true;
 				TeddyHeadAnim.SetActive (false);
 				Teddy.SetActive (true);
@@ -348,10 +348,10 @@ public class playground : MonoBehaviour {
 		}
 	}
 	void initiatefood(int n){
-		if (temp < 5 && !TempVars.Checkvars) {
-			popupitem [FoodArr [temp]].SetActive (false);
+		if (step < 5 && !TempVars.Checkvars) {
+			popupitem [FoodArr [step]].SetActive (false);
 			curobj.SetActive (false);
-			if (FoodArr [temp] == 1 || FoodArr [temp] == 4) {
+			if (FoodArr [step] == 1 || FoodArr [step] == 4) {
 				IsSittingRabbit = true;
 				if (TeddyHeadAnim) {
 					TeddyHeadAnim.SetActive (false);
@@ -393,14 +393,14 @@ public class playground : MonoBehaviour {
 			SettingsManager.Instance.DropSnd ();
 			seasaw [TempVars.playgroundTemp - 5].SetActive (false);
 			playArr [TempVars.playgroundTemp - 5].SetActive (true);
-			dummy++;
+			seesawDrops++;
 			// After the second seesaw drop, the final animation AnimArr[5] plays instead of
 			// another hand hint.
-			if (dummy > 1) {
+			if (seesawDrops > 1) {
 				for (int k = 0; k < playArr.Length; k++) {
 					playArr [k].SetActive (false);
 				}
-				TempVars.playgroundCount = dummy;
+				TempVars.playgroundCount = seesawDrops;
 				Teddy.SetActive (false);
 				Invoke ("SetSounds",1f);
 				SettingsManager.Instance.DropSnd ();
@@ -428,16 +428,16 @@ public class playground : MonoBehaviour {
 			Girl.SetActive (true);
 			IsSittingRabbit = false;
 			Teddy.SetActive (true);
-			// temp runs over five foods, 0 to 4. After the last one the state is saved in TempVars
+			// step runs over five foods, 0 to 4. After the last one the state is saved in TempVars
 			// and the activity list is shown.
-			if (temp < 4 && !TempVars.Checkvars) {
+			if (step < 4 && !TempVars.Checkvars) {
 				print ("1111");
-				temp++;
+				step++;
 				Invoke ("HandShow", 0.5f);
 			} else if (!TempVars.Checkvars) {
 				SettingsManager.Instance.StopSounds ();
 				TempVars.playgroundCount = 1;
-				TempVars.playgroundTemp = temp;
+				TempVars.playgroundTemp = step;
 				print ("playgroundTemp---->" + TempVars.playgroundTemp);
 				TempVars.Checkvars = true;
 

@@ -43,7 +43,7 @@ public class CommonManagerTests : SceneTest
         float[] offs = coins.SelectMany(c => new[] { c.transform.localPosition.x, c.transform.localPosition.y }).ToArray();
         Assert.All(offs, o => Assert.InRange(o, -1f, 1f));
         Assert.Contains(offs, o => o % 1 != 0); // the int Range gives only -1 or 0
-        int[] ary = CommonManager.GenerateRandArray1(new[] { 9, 9, 9, 9, 9, 9 }, 5);
+        int[] ary = CommonManager.GenerateRandArray(new[] { 9, 9, 9, 9, 9, 9 }, 5);
         Assert.Equal(new[] { 0, 1, 2, 3, 4, 9 }, ary.Take(5).OrderBy(i => i).Append(ary[5]));
     }
 
